@@ -1,3 +1,5 @@
+using PassportConfig;
+
 namespace PassportAvatars
 {
     /// <summary>

@@ -62,6 +62,7 @@ namespace PassportConfig
         internal static int ClientId;
         internal static string SignSalt;
         internal static string ApiKey;
+        internal static string BaseUrl;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public UrlSettings() { }
@@ -72,6 +73,7 @@ namespace PassportConfig
 			ClientId = 2;
 			SignSalt = "SIGN_SALT_PLACEHOLDER";
 			ApiKey = "API_KEY_PLACEHOLDER";
+			BaseUrl = "ht" + "tp://sso.example";
         }
     }
 }

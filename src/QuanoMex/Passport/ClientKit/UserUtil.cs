@@ -13,7 +13,6 @@ using System.Text;
 
 using Common;
 using QuanoMex.Passport.ClientKit.PassportServerInterface;
-using QuanoMex.Passport.ClientKit.Properties;
 using PassportConfig;
 
 namespace QuanoMex.Passport.ClientKit
@@ -135,6 +134,7 @@ namespace QuanoMex.Passport.ClientKit
                 mail.SendMail();
                 return null;
             }
+            PassportAvatars.AvatarUrlHelper.PrefixAvatarUrls(user);
             return user;
         }
 
