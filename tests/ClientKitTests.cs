@@ -20,6 +20,7 @@ namespace Passport.ClientKit.Tests
         {
             UserProxy user = new UserProxy { AvatarUrl_24px = "/a/24.png", AvatarUrl_48px = "/a/48.png", AvatarUrl_120px = "/a/120.png" };
             AvatarUrlHelper.PrefixAvatarUrls(user);
+            Assert.False(string.IsNullOrEmpty(UrlSettings.BaseUrl));
             Assert.Equal(UrlSettings.BaseUrl + "/a/24.png", user.AvatarUrl_24px);
             Assert.Equal(UrlSettings.BaseUrl + "/a/48.png", user.AvatarUrl_48px);
             Assert.Equal(UrlSettings.BaseUrl + "/a/120.png", user.AvatarUrl_120px);
