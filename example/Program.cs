@@ -29,11 +29,13 @@ namespace Example
             if (user != null)
             {
                 string sn = Guid.NewGuid().ToString("N");
-                Api(SecurityUtils.MD5(user.UserID + sn + 10)).User_UpdateUserPB(user.UserID, sn, "example", 10, "points from the example", 0);
-                Console.WriteLine("added 10 points");
+                const int points = 10;
+                Api(SecurityUtils.MD5(user.UserID + sn + points)).User_UpdateUserPB(user.UserID, sn, "example", points, "points from the example", 0);
+                Console.WriteLine("added " + points + " points");
                 Print(Api(SecurityUtils.RandomMD5()).User_ValidateTicket(ticket));
+                const string idNumber = "ID-0001";
                 Console.WriteLine("real-name authentic: " +
-                    Api(SecurityUtils.MD5(user.UserID + account + "ID-0001")).User_RealNameAuthentic(user.UserID, account, "ID-0001", "example"));
+                    Api(SecurityUtils.MD5(user.UserID + account + idNumber)).User_RealNameAuthentic(user.UserID, account, idNumber, "example"));
             }
             try
             {
