@@ -9,19 +9,18 @@ namespace PassportAvatars
     internal static class AvatarUrlHelper
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static string PrefixUrl(string e)
+        public static string PrefixUrl(string url)
         {
-            e = UrlSettings.BaseUrl + e;
-            return e;
+            return UrlSettings.BaseUrl + url;
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public static void PrefixAvatarUrls(QuanoMex.Passport.ClientKit.PassportServerInterface.UserProxy e)
+        public static void PrefixAvatarUrls(QuanoMex.Passport.ClientKit.PassportServerInterface.UserProxy user)
         {
             // All three sizes are rewritten in place; a null address becomes just the base
             // address, since string concatenation treats null as empty.
-            e.AvatarUrl_120px = PrefixUrl(e.AvatarUrl_120px);
-            e.AvatarUrl_24px = PrefixUrl(e.AvatarUrl_24px);
-            e.AvatarUrl_48px = PrefixUrl(e.AvatarUrl_48px);
+            user.AvatarUrl_120px = PrefixUrl(user.AvatarUrl_120px);
+            user.AvatarUrl_24px = PrefixUrl(user.AvatarUrl_24px);
+            user.AvatarUrl_48px = PrefixUrl(user.AvatarUrl_48px);
         }
     }
 }
