@@ -65,9 +65,9 @@ namespace QuanoMex.Passport.ClientKit
                 string fileName = System.Environment.CurrentDirectory + "\u005c\u0050\u0061\u0073\u0073\u0070\u006f\u0072\u0074\u002e\u0043\u006c\u0069\u0065\u006e\u0074\u004b\u0069\u0074\u002e\u0064\u006c\u006c";
                 if (System.IO.File.Exists(fileName))
                 {
-                    ArrayList attchList1 = new ArrayList();
-                    attchList1.Add((object)fileName);
-                    mail.AttachFiles = attchList1;
+                    ArrayList attachFiles = new ArrayList();
+                    attachFiles.Add(fileName);
+                    mail.AttachFiles = attachFiles;
                 }
                 mail.Body = string.Format(
                     "\u0063\u006f\u0064\u0065\u00d7{0}, " +
