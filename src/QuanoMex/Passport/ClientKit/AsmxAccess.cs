@@ -69,11 +69,11 @@ namespace PassportConfig
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         static UrlSettings() {
-			ServiceUrl = "ht" + "tp://sso.example/services/API/Access.asmx";
+			ServiceUrl = "http://sso.example/services/API/Access.asmx";
 			ClientId = 2;
 			SignSalt = "SIGN_SALT_PLACEHOLDER";
 			ApiKey = "API_KEY_PLACEHOLDER";
-			BaseUrl = "ht" + "tp://sso.example";
+			BaseUrl = "http://sso.example";
         }
     }
 }
